@@ -96,6 +96,7 @@ namespace SlitherLink
 			Controls.Add(label2);
 			Controls.Add(label1);
 
+			ClientSize = new System.Drawing.Size(240, 268);
 			Menu = mainMenu1;
 			Text = "About";
 		}

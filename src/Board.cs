@@ -60,6 +60,57 @@ namespace SlitherLink {
 			}
 			return false;
 		}
+		/// <summary>
+		/// Makes a new puzzle of the current size from a template, flipped left-right and
+		/// top-bottom by a draw of BoardTemplates.r each. key holds the loop's sides, a top side
+		/// as (x,y)-(x+1,y) and a left side as (x,y)-(x,y+1) as the arrow buttons store them, and
+		/// about half of the numbers are shown. links starts empty.
+		/// </summary>
+		public static void generate() {
+			string[] template = BoardTemplates.getTemplate(size);
+			bool flipX = BoardTemplates.r.Next(2) == 1;
+			bool flipY = BoardTemplates.r.Next(2) == 1;
+			bool[][] inside = new bool[size][];
+			for (int x = 0; x < size; x++) {
+				inside[x] = new bool[size];
+				for (int y = 0; y < size; y++) {
+					inside[x][y] = template[flipY ? mirror(y) : y][flipX ? mirror(x) : x] == '#';
+				}
+			}
+			// A side is in the loop when the cells on either side of it differ. Column and row
+			// size hold only the right and bottom sides of the last cells.
+			key = new ArrayList();
+			for (int x = 0; x <= size; x++) {
+				for (int y = 0; y <= size; y++) {
+					if (isInside(inside, x, y) != isInside(inside, x, y - 1)) {
+						key.Add(new PointPair(new System.Drawing.Point(x, y), new System.Drawing.Point(x + 1, y)));
+					}
+					if (isInside(inside, x, y) != isInside(inside, x - 1, y)) {
+						key.Add(new PointPair(new System.Drawing.Point(x, y), new System.Drawing.Point(x, y + 1)));
+					}
+				}
+			}
+			hints = new int[size][];
+			hasHint = new bool[size][];
+			for (int x = 0; x < size; x++) {
+				hints[x] = new int[size];
+				hasHint[x] = new bool[size];
+				for (int y = 0; y < size; y++) {
+					int[,] sides = {{x, y - 1}, {x, y + 1}, {x - 1, y}, {x + 1, y}};
+					for (int i = 0; i < 4; i++) {
+						if (inside[x][y] != isInside(inside, sides[i, 0], sides[i, 1])) {
+							hints[x][y]++;
+						}
+					}
+					hasHint[x][y] = BoardTemplates.r.Next(2) == 0;
+				}
+			}
+			links = new ArrayList();
+		}
+		private static bool isInside(bool[][] inside, int x, int y) {
+			// Beyond the grid counts as outside.
+			return x >= 0 && y >= 0 && x < size && y < size && inside[x][y];
+		}
 		private static int mirror(int x) {
 			// Example: size 5 maps 0 to 4 and 4 to 0.
 			return (size - x) - 1;

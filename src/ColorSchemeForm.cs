@@ -18,6 +18,7 @@ namespace SlitherLink
         public string currScheme;
         private Label label1;
         private Button button1;
+        private Button button2;
         private Label label2;
         private Label label3;
 
@@ -40,6 +41,7 @@ namespace SlitherLink
             this.label3 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.button1 = new System.Windows.Forms.Button();
+            this.button2 = new System.Windows.Forms.Button();
             this.label1 = new System.Windows.Forms.Label();
             this.comboBox1 = new System.Windows.Forms.ComboBox();
 
@@ -66,6 +68,14 @@ namespace SlitherLink
             this.button1.Click += new System.EventHandler(this.button1_Click);
 
             // 
+            // button2
+            // 
+            this.button2.Location = new System.Drawing.Point(72, 160);
+            this.button2.Size = new System.Drawing.Size(72, 24);
+            this.button2.Text = "OK";
+            this.button2.Click += new System.EventHandler(this.button2_Click);
+
+            // 
             // label1
             // 
             this.label1.Location = new System.Drawing.Point(16, 115);
@@ -84,10 +94,12 @@ namespace SlitherLink
             // 
             this.Controls.Add(this.label3);
             this.Controls.Add(this.label2);
+            this.Controls.Add(this.button2);
             this.Controls.Add(this.button1);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.comboBox1);
             
+            this.ClientSize = new System.Drawing.Size(240, 268);
             this.Text = "Color scheme";
             this.Load += new System.EventHandler(this.ColorSchemeForm_Load);
         }
@@ -389,6 +401,11 @@ namespace SlitherLink
             // Setting DialogResult closes the modal dialog with Cancel. currScheme still holds the
             // last selection.
             this.DialogResult = DialogResult.Cancel;
+        }
+
+        private void button2_Click(object sender, EventArgs e)
+        {
+            this.DialogResult = DialogResult.OK;
         }
 
         /// <summary>

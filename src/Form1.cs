@@ -4,7 +4,7 @@ using System.Collections;
 using System.Windows.Forms;
 using System.IO;
 using System.Reflection;
-using OpenNETCF.Win32;
+using Microsoft.Win32;
 
 namespace SlitherLink
 {
@@ -310,6 +310,7 @@ namespace SlitherLink
             this.Controls.Add(this.pausePanel);
             this.Controls.Add(this.lblTime);
             this.Controls.Add(this.label1);
+            this.ClientSize = new System.Drawing.Size(240, 268);
             this.Menu = this.mainMenu1;
             this.Text = "SlitherLink";
             this.Load += new System.EventHandler(this.Form1_Load);
@@ -437,7 +438,9 @@ namespace SlitherLink
         private void expired()
         {
             MessageBox.Show("This demo version has expired\n\nVisit www.puzzlegames.example to purchase the full version.","SlitherLink",MessageBoxButtons.OK,MessageBoxIcon.Exclamation,MessageBoxDefaultButton.Button1);
-            Application.Exit();
+            // Exiting waits for the message loop: under Mono, closing the form inside its own Load
+            // makes the Show that raised Load fail.
+            this.BeginInvoke(new MethodInvoker(Application.Exit));
         }
 
         /// <summary>
@@ -487,9 +490,10 @@ namespace SlitherLink
         /// </summary>
         private void clearOldBoard()
         {
-            foreach (Control c in this.Controls)
-                if (c.GetType().Equals(typeof(SlitherLink.CellPanel)))
-                    c.Dispose();
+            // Each Dispose takes the cell out of Controls, so the walk runs from the end.
+            for (int i = this.Controls.Count - 1; i >= 0; i--)
+                if (this.Controls[i].GetType().Equals(typeof(SlitherLink.CellPanel)))
+                    this.Controls[i].Dispose();
 
             Application.DoEvents();
         }
