@@ -31,6 +31,7 @@ namespace SlitherLink
 			textBox1.Size = new System.Drawing.Size(224, 220);
 			textBox1.Multiline = true;
 			textBox1.ReadOnly = true;
+			textBox1.TabStop = false;
 			textBox1.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			textBox1.Text = "Draw one closed loop along the dots. It may not cross itself or branch.\r\n\r\n" +
 				"A number tells how many of its cell's sides the loop uses. Cells without a number may have any count.\r\n\r\n" +
