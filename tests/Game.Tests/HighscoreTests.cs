@@ -14,6 +14,15 @@ namespace Game.Tests
                 "Dan", 3725, "Eve", 0, "<Name>", 0, "Fay", 59, "Gus", 61, "Hal", 7200);
         }
 
+        private void AnswerName(string name)
+        {
+            Answer(f =>
+            {
+                All(f).OfType<TextBox>().Single().Text = name;
+                Press(f, "OK");
+            });
+        }
+
         /// <summary>Draws the solution after the clock ran the given seconds.</summary>
         private void Solve(int ticks)
         {
@@ -27,11 +36,7 @@ namespace Game.Tests
         {
             WriteTable(0, 0, 0);
             Start();
-            Answer(f =>
-            {
-                All(f).OfType<TextBox>().Single().Text = "Zoe";
-                Press(f, "OK");
-            });
+            AnswerName("Zoe");
             Solve(42);
 
             Assert.False(form.gameRunning);
@@ -47,11 +52,7 @@ namespace Game.Tests
         {
             WriteTable(10, 50, 90);
             Start();
-            Answer(f =>
-            {
-                All(f).OfType<TextBox>().Single().Text = "Zoe";
-                Press(f, "OK");
-            });
+            AnswerName("Zoe");
             Solve(30);
 
             Assert.Equal(new[] { "Ann", "10", "Zoe", "30", "Bob", "50", "Dan" }, File.ReadAllLines(Dir + "highscore.txt").Take(7));
