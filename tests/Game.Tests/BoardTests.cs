@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Drawing;
 using System.Linq;
 using SlitherLink;
 using Xunit;
@@ -8,11 +7,6 @@ namespace Game.Tests
 {
     public class BoardTests : Ui
     {
-        private static bool InKey(int x1, int y1, int x2, int y2)
-        {
-            return Board.key.Cast<PointPair>().Any(p => p.p1 == new Point(x1, y1) && p.p2 == new Point(x2, y2));
-        }
-
         [Theory]
         [InlineData(7)]
         [InlineData(9)]
@@ -36,8 +30,7 @@ namespace Game.Tests
                     for (int x = 0; x < size; x++)
                         for (int y = 0; y < size; y++)
                         {
-                            int sides = new[] { InKey(x, y, x + 1, y), InKey(x, y + 1, x + 1, y + 1), InKey(x, y, x, y + 1), InKey(x + 1, y, x + 1, y + 1) }.Count(s => s);
-                            Assert.Equal(sides, Board.hints[x][y]);
+                            Assert.Equal(KeySides(x, y).Count(s => s), Board.hints[x][y]);
                         }
                 }
             Assert.True(shapes >= 3);

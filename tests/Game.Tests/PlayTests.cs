@@ -113,13 +113,9 @@ namespace Game.Tests
             Draw(Line(0, 0, 1, 0));
             Menu("mnuGameSolve_Click");
 
+            var names = new[] { "upLink", "downLink", "leftLink", "rightLink" };
             foreach (CellPanel c in Cells)
-            {
-                int x = c.x, y = c.y;
-                var sides = new[] { Line(x, y, x + 1, y), Line(x, y + 1, x + 1, y + 1), Line(x, y, x, y + 1), Line(x + 1, y, x + 1, y + 1) };
-                var names = new[] { "upLink", "downLink", "leftLink", "rightLink" };
-                Assert.Equal(names.Where((n, i) => Board.key.Cast<PointPair>().Any(k => k.p1 == sides[i].p1 && k.p2 == sides[i].p2)), Flags(c));
-            }
+                Assert.Equal(names.Where((n, i) => KeySides(c.x, c.y)[i]), Flags(c));
             Assert.False(form.gameRunning);
             Assert.False(Field<Timer>("timer1").Enabled);
         }
@@ -196,7 +192,8 @@ namespace Game.Tests
             Draw((PointPair)Board.key[2]);
             Draw(Line(0, 0, 1, 0));
             for (int i = 0; i < 7; i++) Menu("timer1_Tick");
-            string board = string.Join(",", Cells.OrderBy(c => c.x * 7 + c.y).Select(c => c.hasInfo + "" + c.info + string.Join("", Flags(c))));
+            Func<string> shown = () => string.Join(",", Cells.OrderBy(c => c.x * 7 + c.y).Select(c => c.hasInfo + "" + c.info + string.Join("", Flags(c))));
+            string board = shown();
             string key = string.Join(",", Board.key.Cast<PointPair>().Select(p => p.p1 + "" + p.p2));
             Field<SaveFileDialog>("saveFileDialog1").FileName = path;
             Answer(f => Press(f, "Save"));
@@ -208,7 +205,7 @@ namespace Game.Tests
             Menu("mnuGameLoad_Click");
             File.Delete(path);
 
-            Assert.Equal(board, string.Join(",", Cells.OrderBy(c => c.x * 7 + c.y).Select(c => c.hasInfo + "" + c.info + string.Join("", Flags(c)))));
+            Assert.Equal(board, shown());
             Assert.Equal(key, string.Join(",", Board.key.Cast<PointPair>().Select(p => p.p1 + "" + p.p2)));
             Assert.Equal(2, Board.links.Count);
             Assert.Equal("0:00:07", Field<Label>("lblTime").Text);

@@ -134,6 +134,13 @@ namespace Game.Tests
             return (T)typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).GetValue(form);
         }
 
+        /// <summary>Which of the cell's up, down, left and right sides Board.key holds.</summary>
+        protected static bool[] KeySides(int x, int y)
+        {
+            var sides = new[] { new[] { x, y, x + 1, y }, new[] { x, y + 1, x + 1, y + 1 }, new[] { x, y, x, y + 1 }, new[] { x + 1, y, x + 1, y + 1 } };
+            return sides.Select(s => Board.key.Cast<PointPair>().Any(k => k.p1.X == s[0] && k.p1.Y == s[1] && k.p2.X == s[2] && k.p2.Y == s[3])).ToArray();
+        }
+
         /// <summary>A new game of the first shape, unflipped, with every number shown.</summary>
         protected void NewEasy()
         {
