@@ -133,8 +133,8 @@ namespace SlitherLink
             // Set the combobox to display the current colorscheme
             for (int i = 0; i < comboBox1.Items.Count; i++)
             {
-                // currScheme must match a name exactly, case included. Otherwise nothing is
-                // selected and cs below is null. Setting SelectedIndex raises
+                // currScheme must match a name exactly, case included. Otherwise the first
+                // scheme, Default, is selected below. Setting SelectedIndex raises
                 // comboBox1_SelectedIndexChanged, which applies the statics and sets currScheme
                 // while no preview cell exists yet.
                 if (comboBox1.Items[i].ToString().Equals(currScheme))
@@ -143,6 +143,8 @@ namespace SlitherLink
                     break;
                 }
             }
+            if (comboBox1.SelectedIndex < 0)
+                comboBox1.SelectedIndex = 0;
             // Draw the colorscheme by directly calling Application.DoEvents. (panels are not yet added to the form)
             Application.DoEvents();
 
@@ -150,6 +152,7 @@ namespace SlitherLink
             ColorScheme cs = (ColorScheme)comboBox1.SelectedItem;
             // These statics are shared by every preview cell, so they are set before the first
             // cell is added and painted.
+            CellPanelCS.valueFont.Dispose();
             CellPanelCS.valueFont = new System.Drawing.Font("Tahoma", 20F, FontStyle.Regular);
             CellPanelCS.backColor = cs.backColor;
             CellPanelCS.colorDotsAndLines.Color = cs.dotLineColor;

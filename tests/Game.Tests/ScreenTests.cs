@@ -68,6 +68,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SchemeDialogOpensOnDefaultWhenStoredNameIsUnknown()
+        {
+            WriteFile("settings.txt", "brick", Brick.ToArgb(), Color.FromArgb(128, 1, 0).ToArgb(), Color.FromArgb(176, 116, 64).ToArgb(), Color.Black.ToArgb());
+            Start();
+            string shown = null;
+            Answer(f => { shown = All(f).OfType<ComboBox>().Single().Text; Press(f, "Cancel"); });
+            Menu("mnuSettingsColor_Click");
+
+            Assert.Equal("Default", shown);
+            Assert.Equal(Brick.ToArgb(), form.BackColor.ToArgb());
+        }
+
+        [Fact]
         public void DamagedSettingsFallBackToDefault()
         {
             WriteFile("settings.txt", "Brick", "beige");
