@@ -16,10 +16,12 @@ namespace Game.Tests
             return new PointPair(new Point(x1, y1), new Point(x2, y2));
         }
 
+        private static readonly string[] Sides = { "upLink", "downLink", "leftLink", "rightLink" };
+
         /// <summary>The names of the sides that have a line.</summary>
         private static string[] Flags(CellPanel c)
         {
-            return new[] { "upLink", "downLink", "leftLink", "rightLink" }.Where(f => (bool)typeof(CellPanel).GetField(f).GetValue(c)).ToArray();
+            return Sides.Where(f => (bool)typeof(CellPanel).GetField(f).GetValue(c)).ToArray();
         }
 
         [Fact]
@@ -113,9 +115,8 @@ namespace Game.Tests
             Draw(Line(0, 0, 1, 0));
             Menu("mnuGameSolve_Click");
 
-            var names = new[] { "upLink", "downLink", "leftLink", "rightLink" };
             foreach (CellPanel c in Cells)
-                Assert.Equal(names.Where((n, i) => KeySides(c.x, c.y)[i]), Flags(c));
+                Assert.Equal(Sides.Where((n, i) => KeySides(c.x, c.y)[i]), Flags(c));
             Assert.False(form.gameRunning);
             Assert.False(Field<Timer>("timer1").Enabled);
         }
@@ -194,7 +195,8 @@ namespace Game.Tests
             for (int i = 0; i < 7; i++) Menu("timer1_Tick");
             Func<string> shown = () => string.Join(",", Cells.OrderBy(c => c.x * 7 + c.y).Select(c => c.hasInfo + "" + c.info + string.Join("", Flags(c))));
             string board = shown();
-            string key = string.Join(",", Board.key.Cast<PointPair>().Select(p => p.p1 + "" + p.p2));
+            Func<string> keyShown = () => string.Join(",", Board.key.Cast<PointPair>().Select(p => p.p1 + "" + p.p2));
+            string key = keyShown();
             Field<SaveFileDialog>("saveFileDialog1").FileName = path;
             Answer(f => Press(f, "Save"));
             Menu("mnuFileSave_Click");
@@ -206,7 +208,7 @@ namespace Game.Tests
             File.Delete(path);
 
             Assert.Equal(board, shown());
-            Assert.Equal(key, string.Join(",", Board.key.Cast<PointPair>().Select(p => p.p1 + "" + p.p2)));
+            Assert.Equal(key, keyShown());
             Assert.Equal(2, Board.links.Count);
             Assert.Equal("0:00:07", Field<Label>("lblTime").Text);
             Assert.True(form.gameRunning);

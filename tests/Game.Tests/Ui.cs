@@ -94,13 +94,13 @@ namespace Game.Tests
             t.Start();
         }
 
-        /// <summary>Clicks the button with that text and returns the dialog's other text.</summary>
         protected static void Choose(Form f, string item)
         {
             ComboBox box = All(f).OfType<ComboBox>().Single();
             box.SelectedIndex = box.FindStringExact(item);
         }
 
+        /// <summary>Clicks the button with that text and returns the dialog's other text.</summary>
         protected static string Press(Form f, string button)
         {
             // A message box draws its text itself and keeps it in a field of its own.
