@@ -41,22 +41,21 @@ namespace SlitherLink
         {
             base.OnClick(e);
             // direction must be exactly "left", "right", "down" or "up", or a click does nothing.
-            // Left, up, down and right go to button1, button2, button3 and button4.
             if (direction == "left")
             {
-                f1.button1_Click(this, e);
+                f1.btnLeft_Click(this, e);
             }
             else if (direction == "right")
             {
-                f1.button4_Click(this, e);
+                f1.btnRight_Click(this, e);
             }
             else if (direction == "down")
             {
-                f1.button3_Click(this, e);
+                f1.btnDown_Click(this, e);
             }
             else if (direction == "up")
             {
-                f1.button2_Click(this, e);
+                f1.btnUp_Click(this, e);
             }
         }
 

@@ -685,7 +685,7 @@ namespace SlitherLink
         /// these per-cell flags, so both sides must agree; toggling keeps them equal only while
         /// they already match.
         /// </summary>
-        public void button1_Click(object sender, System.EventArgs e)
+        public void btnLeft_Click(object sender, System.EventArgs e)
         {
             // gameRunning is false while stopped, paused or after a shown solution, so presses
             // then change nothing.
@@ -990,7 +990,7 @@ namespace SlitherLink
         /// Toggles the right edge, dots (x+1,y)-(x+1,y+1). The cell at x+1 shares it as its left
         /// edge and is toggled to match.
         /// </summary>
-        public void button4_Click(object sender, System.EventArgs e)
+        public void btnRight_Click(object sender, System.EventArgs e)
         {
             if (!gameRunning) return;
             foreach (Control c in Controls)
@@ -1038,7 +1038,7 @@ namespace SlitherLink
         /// Toggles the top edge, dots (x,y)-(x+1,y). The cell at y-1 shares it as its bottom edge
         /// and is toggled to match.
         /// </summary>
-        public void button2_Click(object sender, System.EventArgs e)
+        public void btnUp_Click(object sender, System.EventArgs e)
         {
             if (!gameRunning) return;
             foreach (Control c in Controls)
@@ -1085,7 +1085,7 @@ namespace SlitherLink
         /// Toggles the bottom edge, dots (x,y+1)-(x+1,y+1). The cell at y+1 shares it as its top
         /// edge and is toggled to match.
         /// </summary>
-        public void button3_Click(object sender, System.EventArgs e)
+        public void btnDown_Click(object sender, System.EventArgs e)
         {
             if (!gameRunning) return;
             foreach (Control c in Controls)
