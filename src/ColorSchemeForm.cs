@@ -109,8 +109,8 @@ namespace SlitherLink
         /// </summary>
         private void ColorSchemeForm_Load(object sender, EventArgs e)
         {
-            ColorScheme backBeigeDotMaroonTextNone = new ColorScheme(Color.White,  Color.Gray,  Color.Black, Color.LightGray, "Default");
-            comboBox1.Items.Add(backBeigeDotMaroonTextNone);
+            ColorScheme defaultScheme = new ColorScheme(Color.White,  Color.Gray,  Color.Black, Color.LightGray, "Default");
+            comboBox1.Items.Add(defaultScheme);
             ColorScheme brick = new ColorScheme(Color.FromArgb(194, 191, 165), Color.FromArgb(128, 1, 0), Color.FromArgb(0, 0, 0), Color.FromArgb(176, 116, 64), "Brick");
             comboBox1.Items.Add(brick);
             ColorScheme desert = new ColorScheme(Color.FromArgb(213, 204, 187), Color.FromArgb(1, 128, 128), Color.FromArgb(0, 0, 0), Color.FromArgb(132, 189, 170), "Desert");
@@ -432,7 +432,7 @@ namespace SlitherLink
             {
                 if (c.GetType().Equals(typeof(CellPanelCS)))
                 {
-                    ((CellPanelCS)c).Invalidate();
+                    c.Invalidate();
                 }
             }
         }
