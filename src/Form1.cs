@@ -1239,8 +1239,8 @@ namespace SlitherLink
                 CellPanel.colorDotsAndLines.Color = CellPanelCS.colorDotsAndLines.Color;
                 CellPanel.colorSelected.Color = CellPanelCS.colorSelected.Color;
                 CellPanel.colorValueCellText.Color = CellPanelCS.colorValueCellText.Color;
-                this.pausePanel.BackColor = ((CellPanel.backColor));
-                this.label2.ForeColor = (CellPanel.colorDotsAndLines.Color);
+                this.pausePanel.BackColor = CellPanel.backColor;
+                this.label2.ForeColor = CellPanel.colorDotsAndLines.Color;
                 foreach (Control c in Controls)
                     if (c.GetType().Equals(typeof(SlitherLink.CellPanel)))
                     {
@@ -1458,8 +1458,8 @@ namespace SlitherLink
         {
             if (pause)
             {
-                this.pausePanel.BackColor = (CellPanel.backColor);
-                this.label2.ForeColor = (CellPanel.colorDotsAndLines.Color);
+                this.pausePanel.BackColor = CellPanel.backColor;
+                this.label2.ForeColor = CellPanel.colorDotsAndLines.Color;
                 pausePanel.Visible = true;
                 pausePanel.BringToFront();
                 timer1.Enabled = false;
