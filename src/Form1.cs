@@ -1647,7 +1647,7 @@ namespace SlitherLink
                         CellPanel cp = null;
                         // Cell flags are rebuilt from the loaded player links, not from the
                         // solution key, so the edges the player had drawn reappear.
-                        ArrayList key = Board.links;
+                        ArrayList links = Board.links;
                         for  (int x = 0; x<Board.size; x++)
                         {
                             for  (int y = 0; y<Board.size; y++)
@@ -1679,9 +1679,9 @@ namespace SlitherLink
                                 // Cell (x,y) has corner dots (x,y), (x+1,y), (x,y+1) and
                                 // (x+1,y+1). A PointPair may list its two dots in either order, so
                                 // each edge is tested both ways.
-                                for (int i = 0; i < key.Count; i++)
+                                for (int i = 0; i < links.Count; i++)
                                 {
-                                    PointPair pp = (PointPair)key[i];
+                                    PointPair pp = (PointPair)links[i];
                                     if ((pp.p1.X==coordX && 
                                         pp.p2.X==coordX+1 && 
                                         pp.p1.Y==coordY && 
