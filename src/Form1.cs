@@ -789,37 +789,37 @@ namespace SlitherLink
             if (!Directory.Exists("\\Program Files\\SlitherLink"))
                 Directory.CreateDirectory("\\Program Files\\SlitherLink");
 
-            StreamWriter sr = null;
+            StreamWriter sw = null;
             try
             {
-                sr = new StreamWriter("\\Program Files\\SlitherLink\\highscore.txt");
-                sr.WriteLine(hsE1name);
-                sr.WriteLine(hsE1time);
-                sr.WriteLine(hsE2name);
-                sr.WriteLine(hsE2time);
-                sr.WriteLine(hsE3name);
-                sr.WriteLine(hsE3time);
-                sr.WriteLine(hsM1name);
-                sr.WriteLine(hsM1time);
-                sr.WriteLine(hsM2name);
-                sr.WriteLine(hsM2time);
-                sr.WriteLine(hsM3name);
-                sr.WriteLine(hsM3time);
-                sr.WriteLine(hsH1name);
-                sr.WriteLine(hsH1time);
-                sr.WriteLine(hsH2name);
-                sr.WriteLine(hsH2time);
-                sr.WriteLine(hsH3name);
-                sr.WriteLine(hsH3time);
+                sw = new StreamWriter("\\Program Files\\SlitherLink\\highscore.txt");
+                sw.WriteLine(hsE1name);
+                sw.WriteLine(hsE1time);
+                sw.WriteLine(hsE2name);
+                sw.WriteLine(hsE2time);
+                sw.WriteLine(hsE3name);
+                sw.WriteLine(hsE3time);
+                sw.WriteLine(hsM1name);
+                sw.WriteLine(hsM1time);
+                sw.WriteLine(hsM2name);
+                sw.WriteLine(hsM2time);
+                sw.WriteLine(hsM3name);
+                sw.WriteLine(hsM3time);
+                sw.WriteLine(hsH1name);
+                sw.WriteLine(hsH1time);
+                sw.WriteLine(hsH2name);
+                sw.WriteLine(hsH2time);
+                sw.WriteLine(hsH3name);
+                sw.WriteLine(hsH3time);
 
-                sr.Flush();
+                sw.Flush();
             }
             catch (Exception)
             {
             }
             finally
             {
-                if (sr!=null) sr.Close();
+                if (sw!=null) sw.Close();
             }
         
         }
@@ -1303,16 +1303,16 @@ namespace SlitherLink
             if (!Directory.Exists("\\Program Files\\SlitherLink"))
                 Directory.CreateDirectory("\\Program Files\\SlitherLink");
 
-			StreamWriter sr = null;
+			StreamWriter sw = null;
             try
             {
-                sr = new StreamWriter("\\Program Files\\SlitherLink\\settings.txt");
-                sr.WriteLine(this.currScheme);
-                sr.WriteLine(CellPanel.backColor.ToArgb());
-                sr.WriteLine(CellPanel.colorDotsAndLines.Color.ToArgb());
-                sr.WriteLine(CellPanel.colorSelected.Color.ToArgb());
-                sr.WriteLine(CellPanel.colorValueCellText.Color.ToArgb());
-                sr.Flush();
+                sw = new StreamWriter("\\Program Files\\SlitherLink\\settings.txt");
+                sw.WriteLine(this.currScheme);
+                sw.WriteLine(CellPanel.backColor.ToArgb());
+                sw.WriteLine(CellPanel.colorDotsAndLines.Color.ToArgb());
+                sw.WriteLine(CellPanel.colorSelected.Color.ToArgb());
+                sw.WriteLine(CellPanel.colorValueCellText.Color.ToArgb());
+                sw.Flush();
 
             }
             catch (Exception)
@@ -1320,7 +1320,7 @@ namespace SlitherLink
             }
             finally
             {
-                if (sr!=null) sr.Close();
+                if (sw!=null) sw.Close();
             }
     
 
